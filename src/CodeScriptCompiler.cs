@@ -340,7 +340,10 @@ internal class ExpressionTextBox : RichTextBox, EditorHost
 			// While painting is disabled, WM_PAINT is swallowed so bulk restyling does not
 			// flicker.
 			if (_paintEnabled)
+			{
 				base.WndProc(ref m);
+				DrawUnderlines();
+			}
 			else
 				m.Result = IntPtr.Zero;
 		}
@@ -499,6 +502,67 @@ internal class ExpressionTextBox : RichTextBox, EditorHost
 	}
 	#endregion
 
+	/// <summary>The error ranges to underline, or null.</summary>
+	public List<ErrorInfo> Underlines { get; set; }
+
+	public Color UnderlineColor { get; set; }
+
+	void DrawUnderlines()
+	{
+		if (Underlines == null || Underlines.Count == 0 || !IsHandleCreated)
+			return;
+		using (Graphics g = CreateGraphics())
+		using (Pen pen = new Pen(UnderlineColor))
+		{
+			int textLength = TextLength;
+			foreach (ErrorInfo error in Underlines)
+			{
+				// An error at the end of the text (such as a missing operand) marks the last character.
+				int start = Math.Max(0, Math.Min(error.Start, textLength - 1));
+				int end = Math.Max(start + 1, Math.Min(error.Start + error.Length, textLength));
+				for (int i = start; i < end; i++)
+				{
+					Point a = GetPositionFromCharIndex(i);
+					Point b = i + 1 < textLength && GetPositionFromCharIndex(i + 1).Y == a.Y ? GetPositionFromCharIndex(i + 1) : new Point(a.X + TextRenderer.MeasureText(Text[i].ToString(), Font).Width / 2 + 2, a.Y);
+					int y = a.Y + Font.Height;
+					g.DrawLine(pen, a.X, y, b.X, y);
+					g.DrawLine(pen, a.X, y + 1, b.X, y + 1);
+				}
+			}
+		}
+	}
+
+	Form EditorHost.GetOwnerForm()
+	{
+		return this.FindForm();
+	}
+
+	string EditorHost.ExpressionText
+	{
+		get { return this.Text.Substring(0, Math.Min(this.SelectionStart, this.TextLength)); }
+	}
+
+	Point EditorHost.EditorLocation
+	{
+		get { return this.PointToScreen(Point.Empty); }
+	}
+
+	Point EditorHost.GetPosition(int charIndex)
+	{
+		if (charIndex < this.TextLength || charIndex == 0)
+			return GetCharLocation(charIndex);
+		// Past the last character: the right edge of the last one.
+		Point last = GetCharLocation(charIndex - 1);
+		last.Offset(TextRenderer.MeasureText(this.Text[charIndex - 1].ToString(), this.Font).Width, 0);
+		return last;
+	}
+
+	Point EditorHost.AdjustToBounds(Point screenPoint)
+	{
+		Rectangle area = Screen.FromControl(this).WorkingArea;
+		return new Point(Math.Max(area.Left, Math.Min(screenPoint.X, area.Right - 1)), Math.Max(area.Top, Math.Min(screenPoint.Y, area.Bottom - 1)));
+	}
+
 	public bool PaintEnabled
 	{
 		get { return _paintEnabled; }
@@ -582,10 +646,10 @@ internal class WordHoverEventArgs : WordEventArgs
 	public WordHoverEventArgs(Point mousePosition, string word, int start)
 		: base(word, start)
 	{
-		this.Word = mousePosition;
+		this.MousePosition = mousePosition;
 	}
 
-	public new Point Word
+	public Point MousePosition
 	{
 		get
 		{
@@ -617,7 +681,7 @@ class AutoCompleteController : ToggleableBase
 	{
 		_catalog = catalog;
 		_autoCompleteDropDown = new ExpressionEditorPopup(editingSurface, context, this);
-		_autoCompleteDropDown.SelectionChanged += new EventHandler(this.ChildControlSelectionChanged);
+		_autoCompleteDropDown.ItemSelected += new EventHandler(this.ChildControlSelectionChanged);
 		_lastCtrlQ = -1;
 		_showField = false;
 		_what = string.Empty;
@@ -630,7 +694,7 @@ class AutoCompleteController : ToggleableBase
 		base.Dispose();
 		if (_autoCompleteDropDown != null)
 		{
-			_autoCompleteDropDown.SelectionChanged -= new EventHandler(this.ChildControlSelectionChanged);
+			_autoCompleteDropDown.ItemSelected -= new EventHandler(this.ChildControlSelectionChanged);
 			_autoCompleteDropDown.Dispose();
 			_autoCompleteDropDown = null;
 		}
