@@ -326,7 +326,7 @@ internal class ExpressionTextBox : RichTextBox, EditorHost
 
 		// EM_CHARFROMPOS returns the nearest character even past the text or below the last line.
 		// Returning -1 there means "no character under the mouse".
-		if (idx >= text.Length || location.Y + 1 < pt.Y)
+		if (idx >= text.Length || location.Y + Font.Height < pt.Y)
 			return -1;
 
 		return idx;
@@ -553,7 +553,8 @@ internal class ExpressionTextBox : RichTextBox, EditorHost
 			return GetCharLocation(charIndex);
 		// Past the last character: the right edge of the last one.
 		Point last = GetCharLocation(charIndex - 1);
-		last.Offset(TextRenderer.MeasureText(this.Text[charIndex - 1].ToString(), this.Font).Width, 0);
+		TextFormatFlags flags = TextFormatFlags.NoPadding | TextFormatFlags.NoPrefix;
+		last.Offset(TextRenderer.MeasureText("x" + this.Text[charIndex - 1] + "x", this.Font, Size.Empty, flags).Width - TextRenderer.MeasureText("xx", this.Font, Size.Empty, flags).Width, 0);
 		return last;
 	}
 
@@ -990,8 +991,8 @@ class AutoCompleteController : ToggleableBase
 			// Records where the popup opened. The arrow-key handling relies on this being
 			// non-negative.
 			_lastCtrlQ = Host.SelectionStart;
-			_autoCompleteDropDown.SelectItemByText(_what);
 		}
+		_autoCompleteDropDown.SelectItemByText(_what);
 		_autoCompleteDropDown.RepositionPopup();
 		_autoCompleteDropDown.MoveSelectionDown();
 	}

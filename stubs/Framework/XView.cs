@@ -189,7 +189,12 @@ namespace C1.Framework
             _window.Location = control.PointToScreen(location);
             _window.ClientSize = _window.Measure();
             if (!_window.Visible)
+            {
+                // Mono focuses a form that becomes visible unless it is disabled at that moment.
+                _window.Enabled = false;
                 _window.Show();
+                _window.Enabled = true;
+            }
             _window.Invalidate();
         }
 
@@ -310,7 +315,11 @@ namespace C1.Framework
                 i = next;
                 using (var f = new Font(font, (bold ? FontStyle.Bold : 0) | (italic ? FontStyle.Italic : 0)))
                 {
-                    Size size = TextRenderer.MeasureText(g, run, f, new Size(int.MaxValue, int.MaxValue), flags);
+                    // Trailing spaces are not measured: add their width.
+                    string word = run.TrimEnd(' ');
+                    Size size = TextRenderer.MeasureText(g, word, f, new Size(int.MaxValue, int.MaxValue), flags);
+                    if (word.Length < run.Length)
+                        size.Width += (run.Length - word.Length) * (TextRenderer.MeasureText(g, "x x", f, Size.Empty, flags).Width - TextRenderer.MeasureText(g, "xx", f, Size.Empty, flags).Width);
                     if (x > bounds.X && bounds.Width != int.MaxValue && x + size.Width > bounds.Right)
                     {
                         width = Math.Max(width, x - bounds.X);
@@ -318,7 +327,7 @@ namespace C1.Framework
                         y += lineHeight;
                     }
                     if (draw)
-                        TextRenderer.DrawText(g, run, f, new Point(x, y), colors.Count > 0 ? colors.Peek() : foreColor, flags);
+                        TextRenderer.DrawText(g, word, f, new Point(x, y), colors.Count > 0 ? colors.Peek() : foreColor, flags);
                     x += size.Width;
                 }
             }

@@ -111,10 +111,11 @@ namespace C1.Util.Win
                 c.Visible = false;
             else
             {
-                Control focused = FocusedControl();
+                // A form that becomes visible takes the focus unless it is disabled at that moment.
+                bool enabled = c.Enabled;
+                c.Enabled = false;
                 c.Visible = true;
-                if (focused != null && !focused.Focused && !c.Contains(focused))
-                    focused.Focus();
+                c.Enabled = enabled;
             }
             return was;
         }
@@ -129,15 +130,6 @@ namespace C1.Util.Win
             if (hWndInsertAfter == HWND_TOPMOST && c is Form)
                 ((Form)c).TopMost = true;
             return true;
-        }
-
-        static Control FocusedControl()
-        {
-            Form active = Form.ActiveForm;
-            Control c = active;
-            while (c is ContainerControl && ((ContainerControl)c).ActiveControl != null)
-                c = ((ContainerControl)c).ActiveControl;
-            return c;
         }
     }
 }

@@ -8,6 +8,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 
@@ -70,6 +71,7 @@ public class C1ExpressionEditor : Control, EditorContext, IC1ThemeControl
 		textBox.SelectionChanged += OnTextBoxSelectionChanged;
 		textBox.WordHovered += OnWordHovered;
 		textBox.WordHoverEnded += OnWordHoverEnded;
+		textBox.VisibleChanged += OnTextBoxVisibleChanged;
 		Padding = new Padding(1);
 		Controls.Add(textBox);
 		autoComplete = new AutoCompleteController(textBox, catalog, this);
@@ -363,6 +365,13 @@ public class C1ExpressionEditor : Control, EditorContext, IC1ThemeControl
 		}
 	}
 
+	private void OnTextBoxVisibleChanged(object sender, EventArgs e)
+	{
+		// Colours given before the text box is shown are not kept: give them again.
+		if (textBox.Visible)
+			Restyle();
+	}
+
 	private void OnTextBoxSelectionChanged(object sender, EventArgs e)
 	{
 		if (!restyling)
@@ -370,20 +379,17 @@ public class C1ExpressionEditor : Control, EditorContext, IC1ThemeControl
 	}
 
 	/// <summary>
-	/// At the caret: the message of an error that covers it, else the argument hint of the call it
-	/// is in, else no tip.
+	/// At the caret: the argument hint of the call it is in, else the message of an error that
+	/// covers it, else no tip.
 	/// </summary>
 	private void UpdateTips()
 	{
-		if (!textBox.Focused || textBox.SelectionLength > 0)
+		textBox.ErrorPopup.Hide();
+		textBox.ItemPopup.Hide();
+		// No tip while the caret has no place of its own or the completion list is open.
+		if (!textBox.Focused || textBox.SelectionLength > 0 || Application.OpenForms.OfType<ExpressionEditorPopup>().Any(f => f.Visible))
 			return;
 		int caret = textBox.SelectionStart;
-		ErrorInfo error = ErrorAt(caret);
-		if (error != null)
-		{
-			textBox.ShowErrorTip(error, error.Start);
-			return;
-		}
 		int nameStart, argument;
 		ExpressionItem item = FindCall(textBox.Text, caret, out nameStart, out argument);
 		if (item != null)
@@ -391,8 +397,11 @@ public class C1ExpressionEditor : Control, EditorContext, IC1ThemeControl
 			textBox.ShowItemTipRange(item, nameStart, argument);
 			return;
 		}
-		textBox.ErrorPopup.Hide();
-		textBox.ItemPopup.Hide();
+		ErrorInfo error = ErrorAt(caret);
+		if (error != null)
+		{
+			textBox.ShowErrorTip(error, error.Start);
+		}
 	}
 
 	private ErrorInfo ErrorAt(int idx)

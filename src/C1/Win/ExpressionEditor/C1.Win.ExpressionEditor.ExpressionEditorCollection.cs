@@ -1,7 +1,9 @@
 using C1.Util.Licensing;
 using C1.Win.ExpressionEditor.Localization;
+using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.Windows.Forms;
 
 namespace C1.Win.ExpressionEditor;
 
@@ -44,7 +46,7 @@ public class ExpressionEditorCollection : Component
 			dataSource = value;
 			foreach (C1ExpressionEditor editor in Editors)
 				editor.DataSource = value;
-			dataMember = Editors.Count > 0 ? Editors[0].DataMember : dataMember;
+			dataMember = Editors.Count > 0 ? Editors[0].DataMember : HasList(value, dataMember) ? dataMember : null;
 		}
 	}
 
@@ -58,10 +60,19 @@ public class ExpressionEditorCollection : Component
 		get { return dataMember; }
 		set
 		{
+			if (!HasList(dataSource, value))
+				throw new ArgumentException(Strings.Errors.DataMemberNotExist, "DataMember");
 			foreach (C1ExpressionEditor editor in Editors)
 				editor.DataMember = value;
 			dataMember = value;
 		}
+	}
+
+	// A data member that the new source lacks is dropped, as the editors do.
+	private static bool HasList(object source, string member)
+	{
+		try { ListBindingHelper.GetList(source, member); return true; }
+		catch (ArgumentException) { return false; }
 	}
 
 	/// <summary>Shows information about the component.</summary>

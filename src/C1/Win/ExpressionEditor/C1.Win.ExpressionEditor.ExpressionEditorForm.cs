@@ -21,6 +21,8 @@ public class ExpressionEditorForm : Form, IC1ThemeControl
 
 	private bool isC1Licensed;
 
+	private bool showApplyButton = true;
+
 	private IContainer components;
 
 	private C1ExpressionEditor c1ExpressionEditor1;
@@ -132,11 +134,11 @@ public class ExpressionEditorForm : Form, IC1ThemeControl
 	{
 		get
 		{
-			return button3.Visible;
+			return showApplyButton;
 		}
 		set
 		{
-			button3.Visible = value;
+			button3.Visible = showApplyButton = value;
 		}
 	}
 

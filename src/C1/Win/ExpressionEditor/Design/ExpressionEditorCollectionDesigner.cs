@@ -14,6 +14,7 @@ namespace C1.Win.ExpressionEditor.Design
   public class ExpressionEditorCollectionDesigner : ComponentDesigner
   {
     private ExpressionEditorCollection _collection;
+    private DesignerActionListCollection _actionLists;
 
     #region ExpressionEditorCollectionDesigner
 
@@ -108,6 +109,26 @@ namespace C1.Win.ExpressionEditor.Design
     internal static string GetAboutVerbText(string controlName)
     {
       return string.Format(CultureInfo.CurrentCulture, Localization.DesignStrings.StrAboutVerbCaption, controlName);
+    }
+
+#endregion
+
+#region Smart tag actions
+
+    /// <summary>
+    /// Gets the collection of <see cref="DesignerActionList"/> objects associated with this designer.
+    /// </summary>
+    public override DesignerActionListCollection ActionLists
+    {
+      get
+      {
+        if (_actionLists == null)
+        {
+          _actionLists = new DesignerActionListCollection();
+          _actionLists.Add(new ExpressionEditorCollectionActionList(this));
+        }
+        return _actionLists;
+      }
     }
 
 #endregion

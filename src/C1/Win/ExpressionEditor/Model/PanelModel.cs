@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using C1.ExpressionEditor.Engine;
 
 namespace C1.Win.ExpressionEditor.Model
 {
@@ -17,26 +19,66 @@ namespace C1.Win.ExpressionEditor.Model
 		Constant
 	}
 
-	// SKELETON (helper fills in)
+	/// <summary>
+	/// The panel's data: the category tree and the items of the linked editor's engine.
+	/// </summary>
 	internal class PanelModel : IDisposable
 	{
+		ExpressionCatalog engine;
+
 		public PanelModel()
 		{
 			Categories = new ExpressionItemCategoriesCollection(this);
+			Categories.ListChanged += OnChanged;
+			ResetCategories();
 		}
+
+		/// <summary>Raised when the categories or the engine's items change.</summary>
+		public event EventHandler Changed;
 
 		public ExpressionItemCategoriesCollection Categories { get; private set; }
 
+		/// <summary>Restores Fields, Constants, Operators and Functions with its six groups.</summary>
 		public void ResetCategories()
 		{
+			Categories.Clear();
+			Categories.Add(new ExpressionItemCategory(null, CategoryType.Field));
+			Categories.Add(new ExpressionItemCategory(null, CategoryType.Constant));
+			Categories.Add(new ExpressionItemCategory(null, CategoryType.Operator));
+			var functions = new ExpressionItemCategory(null, CategoryType.Functions);
+			Categories.Add(functions);
+			for (CategoryType type = CategoryType.AggregateFuncs; type <= CategoryType.ConvertFuncs; type++)
+				functions.SubCategories.Add(new ExpressionItemCategory(null, type));
 		}
 
 		public void SetEngine(ExpressionCatalog engine)
 		{
+			if (this.engine != null)
+				this.engine.Changed -= OnChanged;
+			this.engine = engine;
+			if (engine != null)
+				engine.Changed += OnChanged;
+			OnChanged(this, EventArgs.Empty);
+		}
+
+		/// <summary>The engine's items of the category's type (both enums share these names).</summary>
+		public List<ExpressionItem> GetItems(CategoryType type)
+		{
+			if (engine == null)
+				return new List<ExpressionItem>();
+			return engine.GetExpressionItems.FindAll(i => i.ItemType.ToString() == type.ToString());
 		}
 
 		public void Dispose()
 		{
+			SetEngine(null);
+			Categories.ListChanged -= OnChanged;
+			Changed = null;
+		}
+
+		void OnChanged(object sender, EventArgs e)
+		{
+			Changed?.Invoke(this, EventArgs.Empty);
 		}
 	}
 }
