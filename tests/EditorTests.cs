@@ -8,6 +8,9 @@ using C1.ExpressionEditor.Engine;
 using C1.Win.C1Themes.Shared;
 using Xunit;
 
+// WinForms on Mono keeps state per thread and process: the test classes run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace C1.Win.ExpressionEditor.Tests
 {
     public class EditorTests : IDisposable

@@ -71,9 +71,9 @@ namespace C1.Win.ExpressionEditor.Model
 
 		public void Dispose()
 		{
+			Changed = null;
 			SetEngine(null);
 			Categories.ListChanged -= OnChanged;
-			Changed = null;
 		}
 
 		void OnChanged(object sender, EventArgs e)

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Linq;
 using System.Drawing.Drawing2D;
+using System.Linq;
 using System.Windows.Forms;
 using C1.ExpressionEditor.Engine;
 using C1.Framework;
@@ -82,7 +82,10 @@ namespace C1.Win.ExpressionEditor.UI
 			return dst;
 		}
 
-		/// <summary>Builds the framework styles from the theme; a state that looks like the normal one is shown highlighted.</summary>
+		/// <summary>
+		/// Builds the framework styles from the theme. A state the theme leaves at its defaults does
+		/// not change the look, except the chosen button and item, which then take the system highlight.
+		/// </summary>
 		void ApplyStyles()
 		{
 			ExpressionEditorPanelTheme theme = themeProvider.Theme;
@@ -90,25 +93,28 @@ namespace C1.Win.ExpressionEditor.UI
 			if (rightToLeft && buttons.Style.HorizontalAlignment != Alignment.Center)
 				buttons.Style.HorizontalAlignment = buttons.Style.HorizontalAlignment == Alignment.Left ? Alignment.Right : Alignment.Left;
 			buttonStyle = Apply(theme.ImageButton, new Style());
-			Highlight(buttonStyle.Pressed, buttonStyle);
+			if (theme.ImageButton.Hot.IsDefault)
+				buttonStyle.Hot = null;
+			Highlight(buttonStyle.Pressed, theme.ImageButton.Pressed);
 			Style list = Apply(theme.Operands, new Style());
 			theme.Operands.ScrollBar.Initialize(operands);
 			var padding = new Thickness(3, 1, 3, 1);
-			itemStyle = new Style { Hot = list.Hot, Padding = padding, WordWrap = false };
+			itemStyle = new Style { Hot = theme.Operands.Hot.IsDefault ? null : list.Hot, Padding = padding, WordWrap = false };
 			selectedItemStyle = list.Pressed;
-			Highlight(selectedItemStyle, list);
-			selectedItemStyle.Hot = list.HotPressed;
-			headerStyle = (ExpandCollapseStyle)Apply(theme.Operands.Items, new ExpandCollapseStyle { Hot = list.Hot, Padding = padding, WordWrap = false });
-			groupStyle = new Style { Padding = new Thickness(rightToLeft ? 0 : 12, 0, rightToLeft ? 12 : 0, 0) };
+			selectedItemStyle.Padding = padding;
+			selectedItemStyle.Hot = theme.Operands.HotPressed.IsDefault ? null : list.HotPressed;
+			Highlight(selectedItemStyle, theme.Operands.Pressed);
+			headerStyle = (ExpandCollapseStyle)Apply(theme.Operands.Items, new ExpandCollapseStyle { Hot = itemStyle.Hot, Padding = padding, WordWrap = false });
+			groupStyle = new Style { Padding = new Thickness(12, 0, 0, 0) };
 			list.Hot = list.Pressed = list.HotPressed = null;
 			operands.Style = list;
 			description.Style = Apply(theme.Description, new Style());
 			Rebuild();
 		}
 
-		static void Highlight(Style state, Style normal)
+		static void Highlight(Style state, BaseC1FrameworkStyle themed)
 		{
-			if (state.BackColor == normal.BackColor)
+			if (themed.IsDefault)
 			{
 				state.BackColor = SystemColors.Highlight;
 				state.ForeColor = SystemColors.HighlightText;
@@ -227,7 +233,7 @@ namespace C1.Win.ExpressionEditor.UI
 		}
 
 		/// <summary>A part of the panel whose preferred size the panel gives; draws markup when it has some.</summary>
-		sealed class Pane : Element
+		internal sealed class Pane : Element
 		{
 			readonly Func<int, Size> size;
 
