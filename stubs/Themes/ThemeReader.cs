@@ -66,10 +66,14 @@ namespace C1.Win.C1Themes.Shared
 
         /// <summary>
         /// Gives a standard control the theme's default font and the colours kept under its type
-        /// name ("Button\Background", "Button\Foreground"), else under "BaseThemeProperties".
+        /// name ("Button\Background", "Button\Foreground"), else under "BaseThemeProperties";
+        /// what the theme lacks returns to the control's default.
         /// </summary>
         public void ApplyThemeToObject(Control control)
         {
+            control.ResetFont();
+            control.ResetBackColor();
+            control.ResetForeColor();
             Font font = GetFont("BaseThemeProperties\\DefaultFont");
             if (font != null)
                 control.Font = font;

@@ -72,6 +72,7 @@ public class C1ExpressionEditor : Control, EditorContext, IC1ThemeControl
 		textBox.WordHovered += OnWordHovered;
 		textBox.WordHoverEnded += OnWordHoverEnded;
 		textBox.VisibleChanged += OnTextBoxVisibleChanged;
+		textBox.FontChanged += OnTextBoxVisibleChanged;
 		Padding = new Padding(1);
 		Controls.Add(textBox);
 		autoComplete = new AutoCompleteController(textBox, catalog, this);
@@ -236,12 +237,10 @@ public class C1ExpressionEditor : Control, EditorContext, IC1ThemeControl
 	[EditorBrowsable(EditorBrowsableState.Never)]
 	public void ThemeChanged(object newTheme)
 	{
-		if (newTheme == null)
-		{
-			theme.Reset();
-			ResetFont();
-		}
-		else
+		// A theme applies over the defaults: values it lacks return to theirs.
+		theme.Reset();
+		ResetFont();
+		if (newTheme != null)
 		{
 			var reader = new ThemeReader(newTheme);
 			ThemeValues.Apply(theme, reader, theme.Root);
@@ -329,6 +328,7 @@ public class C1ExpressionEditor : Control, EditorContext, IC1ThemeControl
 		try
 		{
 			textBox.ApplySyntaxStyle(null, 0, text.Length);
+			textBox.SelectionFont = textBox.Font;
 			if (syntaxHighlighting && textBox.Enabled)
 			{
 				foreach (ExpressionToken token in catalog.Context.GetTokens(text))
@@ -367,7 +367,7 @@ public class C1ExpressionEditor : Control, EditorContext, IC1ThemeControl
 
 	private void OnTextBoxVisibleChanged(object sender, EventArgs e)
 	{
-		// Colours given before the text box is shown are not kept: give them again.
+		// Colours given before the text box is shown, or in another font, are not kept: give them again.
 		if (textBox.Visible)
 			Restyle();
 	}
