@@ -106,7 +106,7 @@ namespace C1.Win.ExpressionEditor.Tests
         [Fact]
         public void ThemeObjectRecoloursAndNullRestoresTheDefaults()
         {
-            var theme = new ThemeData("t");
+            var theme = new ThemeData();
             theme[@"C1ExpressionEditor\C1ExpressionEditorStyles\SyntaxStyles\Function\ForeColor"] = Color.Red;
             theme[@"C1ExpressionEditor\C1ExpressionEditorStyles\Tooltip\Background"] = Color.Black;
             _editor.Expression = "Now()";

@@ -105,7 +105,7 @@ namespace C1.Win.ExpressionEditor.Tests
             Assert.True(panel.ShouldSerializeTheme());
             panel.ResetTheme();
             Assert.False(panel.ShouldSerializeTheme());
-            var theme = new ThemeData("t");
+            var theme = new ThemeData();
             theme[panel.Theme.Root + "\\ButtonPanel\\Background"] = Color.Navy;
             panel.ThemeChanged(theme);
             Assert.Equal(new[] { 3, Color.Navy.ToArgb() }, new[] { raised, Root(panel).Children[0].Style.BackColor.ToArgb() });

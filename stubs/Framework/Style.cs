@@ -39,7 +39,6 @@ namespace C1.Framework
         public override int GetHashCode() => Left ^ (Top << 8) ^ (Right << 16) ^ (Bottom << 24);
         public static bool operator ==(Thickness a, Thickness b) => a.Equals(b);
         public static bool operator !=(Thickness a, Thickness b) => !a.Equals(b);
-        public override string ToString() => string.Format("{0}, {1}, {2}, {3}", Left, Top, Right, Bottom);
     }
 
     /// <summary>The radius of rounded corners.</summary>

@@ -35,13 +35,6 @@ namespace C1.Util.Licensing
             return Refuse(type);
         }
 
-        /// <summary>True once a check of the type was refused.</summary>
-        public static bool IsRefused(Type type)
-        {
-            lock (s_refused)
-                return s_refused.Contains(type);
-        }
-
         static bool Refuse(Type type)
         {
             lock (s_refused)

@@ -173,16 +173,13 @@ namespace C1.Win.C1Themes
         }
     }
 
-    /// <summary>A themed background: the colour source and the colour it shows.</summary>
+    /// <summary>A themed background (a gradient or texture) and the colour it shows.</summary>
     public class BackBrushProvider
     {
         public BackBrushProvider(ColorSource source, Color backColor)
         {
-            Source = source;
             BackColor = backColor;
         }
-
-        public ColorSource Source { get; private set; }
 
         public Color BackColor { get; private set; }
     }
@@ -225,7 +222,6 @@ namespace C1.Win.C1Themes
         public BaseTheme(object themeProvider, object owner)
         {
             ThemeProvider = themeProvider;
-            Owner = owner;
         }
 
         /// <summary>The path under which the theme object holds this theme's values.</summary>
@@ -234,9 +230,6 @@ namespace C1.Win.C1Themes
 
         [Browsable(false)]
         public object ThemeProvider { get; private set; }
-
-        [Browsable(false)]
-        public object Owner { get; private set; }
     }
 
     /// <summary>Colours of a scroll bar; Initialize hands them to the element that draws it.</summary>

@@ -55,13 +55,10 @@ namespace C1.Win.C1Themes
 
     public class TextureColorSource : ColorSource
     {
-        public TextureColorSource(Image image, params Color[] colors)
+        public TextureColorSource(params Color[] colors)
         {
-            Image = image;
             Brush = new BrushColors(colors);
         }
-
-        public Image Image { get; private set; }
 
         public BrushColors Brush { get; private set; }
     }

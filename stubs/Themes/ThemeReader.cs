@@ -21,13 +21,6 @@ namespace C1.Win.C1Themes.Shared
     {
         readonly Dictionary<string, object> _values = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
 
-        public ThemeData(string name)
-        {
-            Name = name;
-        }
-
-        public string Name { get; private set; }
-
         public object this[string path]
         {
             get
@@ -46,7 +39,7 @@ namespace C1.Win.C1Themes.Shared
 
         public ThemeReader(object theme)
         {
-            _theme = theme as ThemeData ?? new ThemeData(null);
+            _theme = theme as ThemeData ?? new ThemeData();
         }
 
         public bool HasValue(string path)
