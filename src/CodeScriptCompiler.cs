@@ -523,7 +523,7 @@ internal class ExpressionTextBox : RichTextBox, EditorHost
 				for (int i = start; i < end; i++)
 				{
 					Point a = GetPositionFromCharIndex(i);
-					Point b = i + 1 < textLength && GetPositionFromCharIndex(i + 1).Y == a.Y ? GetPositionFromCharIndex(i + 1) : new Point(a.X + TextRenderer.MeasureText(Text[i].ToString(), Font).Width / 2 + 2, a.Y);
+					Point b = i + 1 < textLength && GetPositionFromCharIndex(i + 1).Y == a.Y ? GetPositionFromCharIndex(i + 1) : new Point(a.X + CharWidth(Text[i]), a.Y);
 					int y = a.Y + Font.Height;
 					g.DrawLine(pen, a.X, y, b.X, y);
 					g.DrawLine(pen, a.X, y + 1, b.X, y + 1);
@@ -553,9 +553,15 @@ internal class ExpressionTextBox : RichTextBox, EditorHost
 			return GetCharLocation(charIndex);
 		// Past the last character: the right edge of the last one.
 		Point last = GetCharLocation(charIndex - 1);
-		TextFormatFlags flags = TextFormatFlags.NoPadding | TextFormatFlags.NoPrefix;
-		last.Offset(TextRenderer.MeasureText("x" + this.Text[charIndex - 1] + "x", this.Font, Size.Empty, flags).Width - TextRenderer.MeasureText("xx", this.Font, Size.Empty, flags).Width, 0);
+		last.Offset(CharWidth(this.Text[charIndex - 1]), 0);
 		return last;
+	}
+
+	/// <summary>The advance of one character, spaces included.</summary>
+	int CharWidth(char c)
+	{
+		TextFormatFlags flags = TextFormatFlags.NoPadding | TextFormatFlags.NoPrefix;
+		return TextRenderer.MeasureText("x" + c + "x", this.Font, Size.Empty, flags).Width - TextRenderer.MeasureText("xx", this.Font, Size.Empty, flags).Width;
 	}
 
 	Point EditorHost.AdjustToBounds(Point screenPoint)

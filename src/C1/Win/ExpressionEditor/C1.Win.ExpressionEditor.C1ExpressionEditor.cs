@@ -237,17 +237,25 @@ public class C1ExpressionEditor : Control, EditorContext, IC1ThemeControl
 	[EditorBrowsable(EditorBrowsableState.Never)]
 	public void ThemeChanged(object newTheme)
 	{
-		// A theme applies over the defaults: values it lacks return to theirs.
-		theme.Reset();
-		ResetFont();
-		if (newTheme != null)
+		// A theme applies over the defaults: values it lacks return to theirs. The styles change
+		// many times here; the editor follows them once at the end.
+		theme.PropertyChanged -= OnThemePropertyChanged;
+		var reader = new ThemeReader(newTheme);
+		try
 		{
-			var reader = new ThemeReader(newTheme);
-			ThemeValues.Apply(theme, reader, theme.Root);
-			if (reader.HasValue("BaseThemeProperties\\DefaultFont"))
-				Font = reader.GetFont("BaseThemeProperties\\DefaultFont");
+			theme.Reset();
+			if (newTheme != null)
+				ThemeValues.Apply(theme, reader, theme.Root);
 		}
-		ApplyTooltipStyle();
+		finally
+		{
+			theme.PropertyChanged += OnThemePropertyChanged;
+		}
+		if (reader.HasValue("BaseThemeProperties\\DefaultFont"))
+			Font = reader.GetFont("BaseThemeProperties\\DefaultFont");
+		else
+			ResetFont();
+		OnThemePropertyChanged(theme, new PropertyChangedEventArgs(null));
 	}
 
 	private bool TrySetData(object source, string member)

@@ -46,7 +46,7 @@ public class ExpressionEditorCollection : Component
 			dataSource = value;
 			foreach (C1ExpressionEditor editor in Editors)
 				editor.DataSource = value;
-			dataMember = Editors.Count > 0 ? Editors[0].DataMember : HasList(value, dataMember) ? dataMember : null;
+			dataMember = HasList(value, dataMember) ? dataMember : null;
 		}
 	}
 

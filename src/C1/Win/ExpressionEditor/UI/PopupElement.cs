@@ -169,7 +169,7 @@ namespace C1.Win.ExpressionEditor.UI
 			Thickness border = Style == null ? Thickness.Empty : Style.Border, padding = Style == null ? Thickness.Empty : Style.Padding;
 			int chrome = border.Horizontal + padding.Horizontal;
 			if (rows > MaxRows)
-				width += ScrollBarStyle != null && ScrollBarStyle.Border.Right > 0 ? ScrollBarStyle.Border.Right : 10;
+				width += ScrollBarWidth;
 			PreferredWidth = Math.Max(150, width + chrome);
 			_preferredHeight = height + border.Vertical + padding.Vertical;
 			Layout(g, new Rectangle(0, 0, PreferredWidth, _preferredHeight));
