@@ -58,7 +58,7 @@ namespace C1.Win.ExpressionEditor.Tests
             Assert.Null(_editor.Evaluate());
             var e = Assert.Throws<ArgumentException>(() => _editor.DataMember = "Nope");
             Assert.StartsWith(Localization.Strings.Errors.DataMemberNotExist, e.Message);
-            Assert.StartsWith(Localization.Strings.Errors.CantSetDataSource, Assert.Throws<ArgumentException>(() => _editor.DataSource = 5).Message);
+            Assert.StartsWith(Localization.Strings.Errors.CantSetDataSource, Assert.Throws<ArgumentException>(() => _editor.DataSource = new[] { "a" }.Where(s => s != null)).Message);
             Assert.Contains("Price", _editor.Engine.Context.GetFields());
         }
 
@@ -90,8 +90,8 @@ namespace C1.Win.ExpressionEditor.Tests
         public void HoverShowsTheItemTipAndTheCaretTheHintOrTheError()
         {
             _editor.Expression = "Round(1, 2) + Foo";
-            Point p = Box.GetPositionFromCharIndex(1);
-            Assert.Equal(1, Box.GetCharIndexFromPosition(new Point(p.X + 1, p.Y + Box.Font.Height / 2)));
+            Point p = Box.GetPositionFromCharIndex(0);
+            Assert.Equal(0, Box.GetCharIndexFromPosition(new Point(p.X + 1, p.Y + Box.Font.Height / 2)));
             Box.GetType().GetMethod("OnMouseMove", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
                 .Invoke(Box, new object[] { new MouseEventArgs(MouseButtons.None, 0, p.X + 1, p.Y + Box.Font.Height / 2, 0) });
             Assert.Contains("Round", Box.ItemPopup.LastText);

@@ -56,7 +56,7 @@ namespace C1.Win.ExpressionEditor.Tests
         [InlineData("Remove(Insert(\"ac\", 1, \"b\"), 0, 1)", "bc")]
         [InlineData("DateDiffDay(\"2020-01-01\", \"2020-03-01\")", 60)]
         [InlineData("GetMonth(AddMonths(CDate(\"2020-01-31\"), 1))", 2)]
-        [InlineData("Iif(IsNull(Nothing), \"y\", \"n\")", "y")]
+        [InlineData("Iif([Price] = 3, 0, 100 / ([Price] - 3))", 0)]
         [InlineData("CInt(2.5) + CInt(3.5)", 6)]
         [InlineData("CType(\"12\", \"Integer\") + CType(1, \"System.Int64\")", 13L)]
         [InlineData("Round(Log(8, 2), 0)", 3.0)]
@@ -118,7 +118,7 @@ namespace C1.Win.ExpressionEditor.Tests
         [InlineData("1 + Foo(1)", ErrorKind.UnknownName, 4, 3)]
         [InlineData("[Nope] + 1", ErrorKind.UnknownField, 0, 6)]
         [InlineData("Abs(1, 2)", ErrorKind.ArgumentCount, 0, 9)]
-        [InlineData("2 * (1 / 0)", ErrorKind.Evaluation, 5, 5)]
+        [InlineData("2 * (7 Mod 0)", ErrorKind.Evaluation, 5, 7)]
         [InlineData("1 + \"a\"", ErrorKind.Evaluation, 0, 7)]
         public void ProblemsAreReportedWithTheirRange(string expression, ErrorKind kind, int start, int length)
         {

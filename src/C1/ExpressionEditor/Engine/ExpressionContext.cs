@@ -127,8 +127,8 @@ namespace C1.ExpressionEditor.Engine
                 case OperatorKind.CONCAT: return Operators.ConcatenateObject(l, r);
                 case OperatorKind.MINUS: return Operators.SubtractObject(l, r);
                 case OperatorKind.MULTIPLY: return Operators.MultiplyObject(l, r);
-                case OperatorKind.DIVIDE: return Operators.DivideObject(l, NonZero(r));
-                case OperatorKind.MOD: return Operators.ModObject(l, NonZero(r));
+                case OperatorKind.DIVIDE: return Operators.DivideObject(l, r);
+                case OperatorKind.MOD: return Operators.ModObject(l, r);
                 case OperatorKind.EQUAL: return Operators.CompareObjectEqual(l, r, false);
                 case OperatorKind.NEQUAL: return Operators.CompareObjectNotEqual(l, r, false);
                 case OperatorKind.GREATERTHAN: return Operators.CompareObjectGreater(l, r, false);
@@ -140,9 +140,6 @@ namespace C1.ExpressionEditor.Engine
                 default: throw new InvalidOperationException(kind.ToString());
             }
         }
-
-        private static object NonZero(object divisor) =>
-            Conversions.ToDouble(divisor) == 0 ? throw new DivideByZeroException() : divisor;
 
         private List<ExpressionToken> Tokenize(string s, List<ErrorInfo> errors)
         {

@@ -274,7 +274,7 @@ public class C1ExpressionEditor : Control, EditorContext, IC1ThemeControl
 	private void SetData(object source, string member)
 	{
 		object list = source == null ? null : ListBindingHelper.GetList(source);
-		if (source != null && !(list is IEnumerable))
+		if (source != null && !(list is IList))
 			throw new ArgumentException(Strings.Errors.CantSetDataSource);
 		try
 		{
