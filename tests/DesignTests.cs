@@ -33,14 +33,14 @@ namespace C1.Win.ExpressionEditor.Tests
             return ds;
         }
 
-        // The designer's About verb and its smart-tag members, in order.
+        // The designer's About verb and its smart-tag members, in order; a method item ends in "()".
         DesignerActionList SmartTag(IComponent c, params string[] members)
         {
             var designer = (ComponentDesigner)_host.GetDesigner(c);
             Assert.Equal("About " + c.GetType().Name, Assert.Single(designer.Verbs.Cast<DesignerVerb>()).Text);
             DesignerActionList list = Assert.Single(designer.ActionLists.Cast<DesignerActionList>());
             Assert.Equal(members, list.GetSortedActionItems().Cast<DesignerActionItem>()
-                .Select(i => (i as DesignerActionPropertyItem)?.MemberName ?? (i as DesignerActionMethodItem)?.MemberName).Where(n => n != null));
+                .Select(i => i is DesignerActionMethodItem m ? m.MemberName + "()" : (i as DesignerActionPropertyItem)?.MemberName).Where(n => n != null));
             return list;
         }
 
@@ -50,7 +50,7 @@ namespace C1.Win.ExpressionEditor.Tests
         public void EditorDesigner_SmartTagSetsPropertiesThroughChangeService()
         {
             var editor = (C1ExpressionEditor)_host.CreateComponent(typeof(C1ExpressionEditor));
-            var list = SmartTag(editor, "DataSource", "DataMember", "UnderlineErrors", "SyntaxHighlighting", "ShowAboutBox");
+            var list = SmartTag(editor, "DataSource", "DataMember", "UnderlineErrors", "SyntaxHighlighting", "ShowAboutBox()");
             DataSet ds = Data();
             Set(list, "DataSource", ds);
             Set(list, "DataMember", "T");
@@ -72,7 +72,7 @@ namespace C1.Win.ExpressionEditor.Tests
         {
             var panel = (C1ExpressionEditorPanel)_host.CreateComponent(typeof(C1ExpressionEditorPanel));
             var editor = (C1ExpressionEditor)_host.CreateComponent(typeof(C1ExpressionEditor));
-            Set(SmartTag(panel, "ExpressionEditor", "ShowAboutBox"), "ExpressionEditor", editor);
+            Set(SmartTag(panel, "ExpressionEditor", "ShowAboutBox()"), "ExpressionEditor", editor);
             Assert.Same(editor, panel.ExpressionEditor);
             Assert.Equal(new IComponent[] { panel }, _changed);
         }
@@ -82,12 +82,13 @@ namespace C1.Win.ExpressionEditor.Tests
         {
             var collection = (ExpressionEditorCollection)_host.CreateComponent(typeof(ExpressionEditorCollection));
             collection.Editors.Add(new C1ExpressionEditor());
-            var list = SmartTag(collection, "DataSource", "DataMember", "ShowAboutBox");
+            var list = SmartTag(collection, "DataSource", "DataMember", "ShowAboutBox()");
             DataSet ds = Data();
             Set(list, "DataSource", ds);
             Set(list, "DataMember", "T");
             collection.Editors.Add(new C1ExpressionEditor());
             Assert.Equal("T", collection.DataMember);
+            Assert.Equal(2, _changed.Count(c => c == collection));
             Assert.All(collection.Editors, e => { Assert.Same(ds, e.DataSource); Assert.Equal("T", e.DataMember); });
         }
 

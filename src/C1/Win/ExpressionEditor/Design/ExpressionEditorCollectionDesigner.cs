@@ -190,9 +190,9 @@ namespace C1.Win.ExpressionEditor.Design
       {
         _actions = new DesignerActionItemCollection();
 
-        // The last argument also lists the item as a designer verb.
-        _actions.Add(new DesignerActionMethodItem(this, "DataSource", "DataSource", string.Empty, Localization.DesignStrings.DataSource, true));
-        _actions.Add(new DesignerActionMethodItem(this, "DataMember", "DataMember", string.Empty, Localization.DesignStrings.DataMember, true));
+        _actions.Add(new DesignerActionHeaderItem(Localization.DesignStrings.Data, "Data"));
+        _actions.Add(new DesignerActionPropertyItem("DataSource", Localization.DesignStrings.ChooseDataSource, "Data", Localization.DesignStrings.DataSource));
+        _actions.Add(new DesignerActionPropertyItem("DataMember", Localization.DesignStrings.SetDataMember, "Data", Localization.DesignStrings.DataMember));
 
         _actions.Add(new DesignerActionMethodItem(this, "ShowAboutBox", C1ExpressionEditorDesigner.GetAboutVerbText(_collection.GetType().Name)));
       }
