@@ -270,8 +270,8 @@ internal class ExpressionTextBox : RichTextBox, EditorHost
 		base.OnMouseMove(e);
 		var idx = GetCharIndexFromPosition(e.Location);
 
-		// Index 0 counts as "not over a word", the same as -1.
-		if (idx > 0)
+		// -1: the mouse is over no character.
+		if (idx >= 0)
 		{
 			var txt = Text;
 			string word = ExpressionTextParser.GetWordByIdx(txt, idx);
@@ -748,10 +748,10 @@ class AutoCompleteController : ToggleableBase
 			return;
 
 
-		// Backspace: the word before the caret is kept only while the popup is already open.
+		// Backspace: the word left before the caret is kept only while the popup is already open.
 		if(args.KeyChar == 8)
 		{
-			var subtext = text.Substring(0, curIdx);
+			var subtext = text.Substring(0, Math.Max(curIdx - 1, 0));
 			_what = ExpressionTextParser.GetWordToIdx(subtext, curIdx);
 				
 			if (_autoCompleteDropDown.Visible == false)
@@ -993,6 +993,8 @@ class AutoCompleteController : ToggleableBase
 			
 		if (!_autoCompleteDropDown.Visible)
 		{
+			Host.ErrorPopup.Hide();
+			Host.ItemPopup.Hide();
 			_autoCompleteDropDown.ShowPopup();
 			// Records where the popup opened. The arrow-key handling relies on this being
 			// non-negative.

@@ -19,6 +19,8 @@ interface EditorHost
 	string ExpressionText { get; }
 	/// <summary>The editor's top-left corner on the screen.</summary>
 	Point EditorLocation { get; }
+	PopupTooltip ErrorPopup { get; }
+	PopupTooltip ItemPopup { get; }
 
 	event KeyEventHandler KeyDown;
 	event KeyPressEventHandler KeyPress;

@@ -1,6 +1,6 @@
 /// <summary>
 /// Finds words in expression text. A word is a run of characters between delimiters (white
-/// space, operators, parentheses, commas, quotes and brackets).
+/// space, control characters, operators, parentheses, commas, quotes and brackets).
 /// </summary>
 static class ExpressionTextParser
 {
@@ -8,7 +8,7 @@ static class ExpressionTextParser
 
 	public static bool IsDelimiter(char c)
 	{
-		return char.IsWhiteSpace(c) || Delimiters.IndexOf(c) >= 0;
+		return char.IsWhiteSpace(c) || char.IsControl(c) || Delimiters.IndexOf(c) >= 0;
 	}
 
 	/// <summary>The start of the word that ends at or runs through idx.</summary>

@@ -94,6 +94,23 @@ namespace C1.Win.ExpressionEditor.Tests
             Assert.Same(second, list.SelectedItem);
         }
 
+        [Fact]
+        public void ControlKeysLeaveTheWordAndOpeningHidesTheCaretTips()
+        {
+            Press(Keys.Escape);
+            Raise("OnKeyPress", new KeyPressEventArgs((char)27));
+            Assert.False(Popup.Visible);
+            Type("1 * ");
+            Assert.NotNull(_editor.TextBox.ErrorPopup.Text);
+            Press(Keys.Control | Keys.Space);
+            Assert.True(Popup.Visible);
+            Assert.Null(_editor.TextBox.ErrorPopup.Text);
+            Type("Rou");
+            Raise("OnKeyPress", new KeyPressEventArgs('\b'));
+            _editor.TextBox.Text = "1 * Ro";
+            Assert.Contains("GreaterOrEqual", Rows);
+        }
+
         [Theory]
         [InlineData("ro", "Round")]
         [InlineData("UND", "Round")]
