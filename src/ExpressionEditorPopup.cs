@@ -85,6 +85,8 @@ class ExpressionEditorPopup : Form
 		{
 			if (_instance == this)
 				_instance = null;
+			// Unsubscribes from the owner form, so moving it later reaches no disposed popup.
+			Hide();
 			if (scrollableControl1!=null)
 				if (scrollableControl1.Element!=null)			
 					scrollableControl1.Element = null;
@@ -415,6 +417,7 @@ class ExpressionEditorPopup : Form
 				path.CloseFigure();
 
 				_dropDown.Region = new Region(path);
+				path.Dispose();
 			}
 		}
 		protected override void Dispose(bool disposing)

@@ -246,9 +246,7 @@ class ExpressionLexer : IExpressionLexer
         _userItems.Add(new ExpressionItem("Rand", "Rand()", ItemType.MathFuncs));
         _evaluateOperation.AddFunction("RAND", 0, MathFunctions.Rand, ItemType.MathFuncs);
 
-        // The inserted text "RandBetween()" has no comma, although two arguments are described and
-        // registered.
-        _userItems.Add(new ExpressionItem("RandBetween", "RandBetween()", ItemType.MathFuncs) { Arguments = new List<Argument>(2) {
+        _userItems.Add(new ExpressionItem("RandBetween", "RandBetween(,)", ItemType.MathFuncs) { Arguments = new List<Argument>(2) {
             new Argument("RandBetween.min", typeof(int)),
             new Argument("RandBetween.max", typeof(int)),
         } });

@@ -36,6 +36,7 @@ internal class ImageCache : IDisposable
 			// ORed together.
 			int col = color.ToArgb() & 0xFFFFFF;
 			var img = GetColoredImage(buffer, col, baseImg.Size);
+			baseImg.Dispose();
 			_cached.Add(resourceName, img);
 			return img;
 		}
@@ -44,20 +45,14 @@ internal class ImageCache : IDisposable
 	public static Image LoadResourceImage(string fileName)
 	{
 		string resourceName = FindResource(fileName);
-		using (Stream s = Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName))
-		{
-			return Image.FromStream(s);
-		}
+		// GDI+ reads the stream for as long as the image lives, so the stream stays open with it.
+		return Image.FromStream(Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName));
 	}
 
 	public Image LoadCachedImage(string fileName)
 	{
 		string resourceName = FindResource(fileName);
 		Image ret;
-		using (Stream s = Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName))
-		{
-			ret = Image.FromStream(s);
-		}
 		string key = fileName;
 		if (_cached.ContainsKey(key) == true)
 		{
@@ -65,6 +60,8 @@ internal class ImageCache : IDisposable
 		}
 		else
 		{
+			// Decoded only on a miss; the stream stays open with the image, as GDI+ requires.
+			ret = Image.FromStream(Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName));
 			_cached.Add(key, ret);
 		}
 		return ret;

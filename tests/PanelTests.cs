@@ -111,6 +111,8 @@ namespace C1.Win.ExpressionEditor.Tests
             Assert.Equal(new[] { 3, Color.Navy.ToArgb() }, new[] { raised, Root(panel).Children[0].Style.BackColor.ToArgb() });
             panel.ThemeChanged(null);
             Assert.True(panel.Theme.IsDefault);
+            panel.Theme.ImageButton.Corners = 3;
+            Assert.Equal(new[] { 3, 3 }, Root(panel).Children[0].Children.Take(2).Select(b => b.Style.Corners.Radius));
         }
 
         [Theory]

@@ -14,7 +14,7 @@ namespace C1.Win.ExpressionEditor.UI
 
         internal DescriptionStyle()
 		{
-			// Created up front so ShouldSerializeScrollBar and ResetScrollbar can dereference
+			// Created up front so ShouldSerializeScrollBar and ResetScrollBar can dereference
 			// ScrollBar without a null check; the setter is private so the instance is never
 			// swapped.
 			ScrollBar = new BaseScrollBarStyle();
@@ -54,7 +54,7 @@ namespace C1.Win.ExpressionEditor.UI
 		/// <summary>
 		/// Resets the property to its default value.
 		/// </summary>
-		protected void ResetScrollbar()
+		protected void ResetScrollBar()
 		{
 			ScrollBar.Reset();
 		}

@@ -37,13 +37,14 @@ namespace C1.Win.ExpressionEditor.UI
 		{
             base.ApplyToStyle(dst);
 
-            // Margins are scaled once and reused for all three states; Padding and Border are
-            // copied unscaled.
+            // Margins are scaled once and reused for all three states; Padding, Border and Corners
+            // are copied unscaled.
             Thickness marginsScaled = LayoutConverter.Scale(Margins);
 
             dst.Padding = Padding;
             dst.Margins = marginsScaled;
             dst.Border = Border;
+            dst.Corners = (Corners)Corners;
 
             // The destination may not yet have a Hot state, so one is created before the nested
             // style writes into it.
@@ -51,13 +52,14 @@ namespace C1.Win.ExpressionEditor.UI
             {
                 dst.Hot = new Style();
             }
-            // The Hot sub-style is applied first and then the button's own Padding, Margins and
-            // Border are forced over it, so hot and pressed buttons keep the same size and outline
-            // as the normal one whatever the sub-style sets.
+            // The Hot sub-style is applied first and then the button's own Padding, Margins,
+            // Border and Corners are forced over it, so hot and pressed buttons keep the same size
+            // and outline as the normal one whatever the sub-style sets.
             Hot.ApplyToStyle(dst.Hot);
             dst.Hot.Padding = Padding;
             dst.Hot.Margins = marginsScaled;
             dst.Hot.Border = Border;
+            dst.Hot.Corners = (Corners)Corners;
 
             if (dst.Pressed == null)
             {
@@ -67,6 +69,7 @@ namespace C1.Win.ExpressionEditor.UI
             dst.Pressed.Padding = Padding;
             dst.Pressed.Margins = marginsScaled;
             dst.Pressed.Border = Border;
+            dst.Pressed.Corners = (Corners)Corners;
             return true;
 		}
 

@@ -350,7 +350,7 @@ namespace C1.Win.ExpressionEditor.UI
 		/// <summary>
 		/// Resets the property to its default value.
 		/// </summary>
-		protected void ResetScrollbar()
+		protected void ResetScrollBar()
 		{
 			ScrollBar.Reset();
 		}
