@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
-using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
 
@@ -51,7 +50,6 @@ internal class ImageCache : IDisposable
 
 	public Image LoadCachedImage(string fileName)
 	{
-		string resourceName = FindResource(fileName);
 		Image ret;
 		string key = fileName;
 		if (_cached.ContainsKey(key) == true)
@@ -60,8 +58,8 @@ internal class ImageCache : IDisposable
 		}
 		else
 		{
-			// Decoded only on a miss; the stream stays open with the image, as GDI+ requires.
-			ret = Image.FromStream(Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName));
+			// Decoded only on a miss.
+			ret = LoadResourceImage(fileName);
 			_cached.Add(key, ret);
 		}
 		return ret;
