@@ -8,7 +8,7 @@ using C1.Win.ExpressionEditor.UI;
 /// </summary>
 interface EditorHost
 {
-	Point Location2 { get; set; }
+	Point Location { get; set; }
 	int SelectionStart { get; set; }
 	int SelectionLength { get; }
 	bool Enabled { get; set; }

@@ -29,7 +29,7 @@ class ExpressionEditorPopup : Form
 	Form _owner;
 	PopupElement _panel;
 	Form _ownerTopmost;
-	PopupView scrollableControl1;
+	PopupView _view;
 	
 	/// <summary>
 	/// Dispose clears this when it refers to the popup being disposed, so a later ShowPopup never
@@ -37,20 +37,20 @@ class ExpressionEditorPopup : Form
 	/// </summary>
 	static ExpressionEditorPopup _instance =null;
 
-	EditorHost _eBase;
-	AutoCompleteController _queryDialog;
-	EditorContext _editor;
+	EditorHost _host;
+	AutoCompleteController _controller;
+	EditorContext _context;
 
 	ExpressionEditorTheme Theme
 	{
-		get { return _editor.Theme; }
+		get { return _context.Theme; }
 	}
 
-	public ExpressionEditorPopup(EditorHost editbox, EditorContext eEditor, AutoCompleteController eQueryDialog)
+	public ExpressionEditorPopup(EditorHost host, EditorContext context, AutoCompleteController controller)
 	{
-		_editor = eEditor;
-		_queryDialog = eQueryDialog;
-		_eBase = editbox;
+		_context = context;
+		_controller = controller;
+		_host = host;
 
 		_panel = new PopupElement();
 		_panel.Theme = Theme;
@@ -63,20 +63,20 @@ class ExpressionEditorPopup : Form
 		FormBorderStyle = FormBorderStyle.None;
 		ShowInTaskbar = false;
 
-		scrollableControl1 = new PopupView(this, eEditor, _panel);
-		scrollableControl1.BorderStyle = BorderStyle.None;
-		scrollableControl1.Cursor = Cursors.Default;
-		scrollableControl1.ScrollBars = ScrollBars.None;
-		scrollableControl1.Element = _panel;
-		scrollableControl1.Dock = DockStyle.None;
-		scrollableControl1.Anchor = AnchorStyles.Top | AnchorStyles.Left;
+		_view = new PopupView(this, context, _panel);
+		_view.BorderStyle = BorderStyle.None;
+		_view.Cursor = Cursors.Default;
+		_view.ScrollBars = ScrollBars.None;
+		_view.Element = _panel;
+		_view.Dock = DockStyle.None;
+		_view.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 		XView xview = _panel.HostControl as XView;
 		if (xview != null)
 		{
-			scrollableControl1.TextRenderingHint = xview.TextRenderingHint;
-			scrollableControl1.Font = xview.Font;
+			_view.TextRenderingHint = xview.TextRenderingHint;
+			_view.Font = xview.Font;
 		}
-		Controls.Add(scrollableControl1);
+		Controls.Add(_view);
 	}
 
 	protected override void Dispose(bool disposing)
@@ -87,9 +87,9 @@ class ExpressionEditorPopup : Form
 				_instance = null;
 			// Unsubscribes from the owner form, so moving it later reaches no disposed popup.
 			Hide();
-			if (scrollableControl1!=null)
-				if (scrollableControl1.Element!=null)			
-					scrollableControl1.Element = null;
+			if (_view!=null)
+				if (_view.Element!=null)			
+					_view.Element = null;
 		}
 		base.Dispose(disposing);
 	}
@@ -98,7 +98,7 @@ class ExpressionEditorPopup : Form
 
 	public void ApplyTheme()
 	{
-		scrollableControl1.ApplyTooltipStyle();
+		_view.ApplyTooltipStyle();
 	}
 	public void ApplyPopupStyle()
 	{
@@ -121,13 +121,13 @@ class ExpressionEditorPopup : Form
 	{
 		get { return _panel.SelectedItem; }
 	}
-	public void HideTooltip()
+	public void SelectNext()
 	{
-		_panel.HideTooltip();
+		_panel.SelectNext();
 	}
-	public void ClearSelection()
+	public void SelectPrevious()
 	{
-		_panel.Clear_Selected();
+		_panel.SelectPrevious();
 	}
 	//項目選択のためにサーチを行う。
 	public void SelectItemByText(string strSearching)
@@ -169,7 +169,7 @@ class ExpressionEditorPopup : Form
 
 		// Moving or resizing the owner hides the popup. Hide removes these handlers, so each show
 		// adds exactly one pair.
-		_owner = _eBase.GetOwnerForm();
+		_owner = _host.GetOwnerForm();
 
 		if (_owner != null)
 		{
@@ -193,7 +193,7 @@ class ExpressionEditorPopup : Form
 	{
 		int iWidth, iHeight;
 
-		using (Graphics g = scrollableControl1.CreateGraphics())
+		using (Graphics g = _view.CreateGraphics())
 		{
 			_panel.Layout(g);
 		}
@@ -201,10 +201,10 @@ class ExpressionEditorPopup : Form
 		iHeight = _panel.GetPreferredHeight();
 
 		SetBounds(startPT.X, startPT.Y, iWidth, iHeight);
-		scrollableControl1.ApplyRegion();
-		scrollableControl1.SetBounds(0, 0, iWidth, iHeight);
+		_view.ApplyRegion();
+		_view.SetBounds(0, 0, iWidth, iHeight);
 		UpdateBounds();
-		scrollableControl1.CheckHover();
+		_view.CheckHover();
 	}
 
 	protected override void OnRightToLeftChanged(EventArgs e)
@@ -233,15 +233,15 @@ class ExpressionEditorPopup : Form
 		// Hiding stops the pending tooltip timer, so no tooltip appears for a list that is no
 		// longer visible.
 		if (!Visible)
-			scrollableControl1.DismissTooltip();
+			_view.DismissTooltip();
 		else
 		{
 			int nCharIndex = 0;
-			nCharIndex = ExpressionTextParser.GetCursorPosIndex(_eBase.Text, _eBase.ExpressionText);
+			nCharIndex = ExpressionTextParser.GetCursorPosIndex(_host.Text, _host.ExpressionText);
 			// Determine location
-			Point loc = _eBase.GetPosition(nCharIndex);
-			loc.Offset(_eBase.EditorLocation.X, _eBase.EditorLocation.Y);
-			loc = _eBase.AdjustToBounds(loc);
+			Point loc = _host.GetPosition(nCharIndex);
+			loc.Offset(_host.EditorLocation.X, _host.EditorLocation.Y);
+			loc = _host.AdjustToBounds(loc);
 			SetPosition(loc);
 			// In right-to-left mode the popup's right edge sits at the caret. For example, a caret
 			// x of 300 and a width of 120 give a left edge of 180.
@@ -359,11 +359,11 @@ class ExpressionEditorPopup : Form
 		ExpressionEditorPopup _dropDown;
 		PopupElement _panel;
 		Timer _showItemTooltip;
-		EditorContext _eEditor;
+		EditorContext _context;
 
-		public PopupView(ExpressionEditorPopup dropDown, EditorContext eEditor, PopupElement panel)
+		public PopupView(ExpressionEditorPopup dropDown, EditorContext context, PopupElement panel)
 		{
-			_eEditor = eEditor;
+			_context = context;
 			this.SuperTooltip = new PopupTooltip();
 			_panel = panel;
 			_dropDown = dropDown;
@@ -389,12 +389,12 @@ class ExpressionEditorPopup : Form
 		internal void ApplyRegion()
 		{
 			// Apply rounded corners
-			if ((Corners)_eEditor.Theme.Popup.Corners != Corners.Empty)
+			if ((Corners)_context.Theme.Popup.Corners != Corners.Empty)
 			{
 				Rectangle r = new Rectangle(0, 0, _dropDown.Width, _dropDown.Height);
 				r.Width -= 1;
 				r.Height -= 1;
-				int round = _eEditor.Theme.Popup.Corners * 2;
+				int round = _context.Theme.Popup.Corners * 2;
 				Rectangle block = new Rectangle(r.X, r.Y, round, round);
 				GraphicsPath path = new GraphicsPath();
 				path.StartFigure();
@@ -462,7 +462,7 @@ class ExpressionEditorPopup : Form
 
 		ExpressionEditorTheme Theme
 		{
-			get { return _eEditor.Theme; }
+			get { return _context.Theme; }
 		}
 		public void ApplyTooltipStyle()
 		{

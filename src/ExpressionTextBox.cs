@@ -353,7 +353,7 @@ internal class ExpressionTextBox : RichTextBox, EditorHost
 
 	#region EditorHost Members
 
-	Point EditorHost.Location2
+	Point EditorHost.Location
 	{
 		get
 		{
@@ -676,7 +676,7 @@ class AutoCompleteController : ToggleableBase
 
 	private ExpressionCatalog _catalog;
 
-	private int _lastCtrlQ;
+	private int _popupStart;
 
 	private bool _showField;
 
@@ -689,7 +689,7 @@ class AutoCompleteController : ToggleableBase
 		_catalog = catalog;
 		_autoCompleteDropDown = new ExpressionEditorPopup(editingSurface, context, this);
 		_autoCompleteDropDown.ItemSelected += new EventHandler(this.ChildControlSelectionChanged);
-		_lastCtrlQ = -1;
+		_popupStart = -1;
 		_showField = false;
 		_what = string.Empty;
 		// Subscribes directly because the base starts in the active state.
@@ -707,17 +707,17 @@ class AutoCompleteController : ToggleableBase
 		}
 	}
 
-	public void Activate()
+	public void ApplyTheme()
 	{
 		_autoCompleteDropDown.ApplyTheme();
 	}
 
-	public void Deactivate()
+	public void ApplyPopupStyle()
 	{
 		_autoCompleteDropDown.ApplyPopupStyle();
 	}
 
-	public void Refresh()
+	public void ResetPopup()
 	{
 		_autoCompleteDropDown.ResetPopup();
 	}
@@ -829,19 +829,19 @@ class AutoCompleteController : ToggleableBase
 			}
 			else if (args.KeyData == Keys.Up)
 			{
-				_autoCompleteDropDown.ClearSelection(); 
+				_autoCompleteDropDown.SelectPrevious(); 
 				args.SuppressKeyPress = true;
 			}
 			else if (args.KeyData == Keys.Down)
 			{
-				_autoCompleteDropDown.HideTooltip();
+				_autoCompleteDropDown.SelectNext();
 				args.SuppressKeyPress = true;
 			}
 			else if (args.KeyData == Keys.Left || args.KeyData == Keys.Right)
 			{
-				// A negative _lastCtrlQ means the popup was not opened through
+				// A negative _popupStart means the popup was not opened through
 				// HandleEditTextChange, so arrow keys just close it.
-				if (_lastCtrlQ < 0)
+				if (_popupStart < 0)
 				{
 					this.Hide();
 					return;
@@ -917,7 +917,7 @@ class AutoCompleteController : ToggleableBase
 	{
 		_autoCompleteDropDown.Hide();
 		// Resets the popup-open marker and the field-only mode together with hiding.
-		_lastCtrlQ = -1;
+		_popupStart = -1;
 		_showField = false;
 	}
 
@@ -998,7 +998,7 @@ class AutoCompleteController : ToggleableBase
 			_autoCompleteDropDown.ShowPopup();
 			// Records where the popup opened. The arrow-key handling relies on this being
 			// non-negative.
-			_lastCtrlQ = Host.SelectionStart;
+			_popupStart = Host.SelectionStart;
 		}
 		_autoCompleteDropDown.SelectItemByText(_what);
 		_autoCompleteDropDown.RepositionPopup();

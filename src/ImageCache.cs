@@ -129,7 +129,7 @@ internal class ImageCache : IDisposable
 		return string.Empty;
 	}
 
-	void Spit(Image img, Image[] imgs)
+	void Split(Image img, Image[] imgs)
 	{
 		if (img != null)
 		{

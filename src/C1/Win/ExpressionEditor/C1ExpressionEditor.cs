@@ -307,8 +307,8 @@ public class C1ExpressionEditor : Control, EditorContext, IC1ThemeControl
 		textBox.ErrorPopup.ApplyStyle(style);
 		if (autoComplete != null)
 		{
-			autoComplete.Activate();
-			autoComplete.Deactivate();
+			autoComplete.ApplyTheme();
+			autoComplete.ApplyPopupStyle();
 		}
 	}
 

@@ -114,7 +114,7 @@ namespace C1.Win.ExpressionEditor.UI
 		}
 
 		/// <summary>Hides the item's description and selects the next item (the Down key).</summary>
-		public void HideTooltip()
+		public void SelectNext()
 		{
 			XView view = HostControl as XView;
 			if (view != null)
@@ -123,7 +123,7 @@ namespace C1.Win.ExpressionEditor.UI
 		}
 
 		/// <summary>Selects the previous item (the Up key).</summary>
-		public void Clear_Selected()
+		public void SelectPrevious()
 		{
 			Step(-1);
 		}
