@@ -11,7 +11,7 @@ namespace C1.Win.ExpressionEditor.Model
   public class ExpressionItemCategoriesCollection : BindingList<ExpressionItemCategory>
   {
     /// <summary>
-    /// While true, Add places each category at the position held in padding and marks it, so a sort
+    /// While true, Add places each category at the position held in sortIndex and marks it, so a sort
     /// pass rebuilds the order of the calls.
     /// </summary>
     private bool sort;
@@ -19,7 +19,7 @@ namespace C1.Win.ExpressionEditor.Model
     /// Next insertion index during a sort pass. BeginSort and EndSort reset it to 0, and Add
     /// increments it once per non-null item.
     /// </summary>
-    private int padding;
+    private int sortIndex;
 
     /// <summary>
     /// Initialize a new instance of <see cref="ExpressionItemCategoriesCollection"/>.
@@ -79,7 +79,7 @@ namespace C1.Win.ExpressionEditor.Model
     /// </summary>
     internal void BeginSort()
     {
-      padding = 0;
+      sortIndex = 0;
       sort = true;
       foreach (ExpressionItemCategory category in this)
       {
@@ -95,7 +95,7 @@ namespace C1.Win.ExpressionEditor.Model
     /// </summary>
     internal void EndSort(bool dispose)
     {
-      padding = 0;
+      sortIndex = 0;
       sort = false;
       for (int i = this.Count - 1; i >= 0; i--)
       {
@@ -113,7 +113,7 @@ namespace C1.Win.ExpressionEditor.Model
     /// <param name="item">The category to add into this collection.</param>
     public new void Add(ExpressionItemCategory item)
     {
-      // A null item is ignored and does not advance padding.
+      // A null item is ignored and does not advance sortIndex.
       if (item == null)
         return;
       if (Owner != null)
@@ -125,15 +125,15 @@ namespace C1.Win.ExpressionEditor.Model
         // second item of the same type in one pass is therefore inserted as a separate category.
         if (child != null && sort && Contains(child) && !child.Marked)
         {
-          // Moves the existing child to the sort position. With padding 0 and the child at index
+          // Moves the existing child to the sort position. With sortIndex 0 and the child at index
           // 2, it is removed and reinserted at 0.
-          if (IndexOf(child) != padding)
+          if (IndexOf(child) != sortIndex)
           {
             Remove(child);
-            // After Remove the count is one lower, so a padding at or past the end falls back to
+            // After Remove the count is one lower, so a sortIndex at or past the end falls back to
             // appending.
-            if (padding < this.Count)
-              Insert(padding, child);
+            if (sortIndex < this.Count)
+              Insert(sortIndex, child);
             else
               base.Add(child);
           }
@@ -153,8 +153,8 @@ namespace C1.Win.ExpressionEditor.Model
           item.ApplyOwner(Owner);
           if (item.Text == null)
             item.ResetText();
-          if (sort && padding < this.Count)
-            Insert(padding, item);
+          if (sort && sortIndex < this.Count)
+            Insert(sortIndex, item);
           else
             base.Add(item);
 
@@ -172,7 +172,7 @@ namespace C1.Win.ExpressionEditor.Model
         item.Marked = true;
       }
       if (sort) // increment the sorting-position
-        padding++;
+        sortIndex++;
     }
   }
 
@@ -182,8 +182,8 @@ namespace C1.Win.ExpressionEditor.Model
   public class ExpressionItemCategory : INotifyPropertyChanged, IDisposable
   {
     private string text;
-    private CategoryType type;
-    private bool isCustom;
+    private CategoryType defaultType;
+    private bool marked;
 
     /// <summary>
     /// Initialize a new instance of <see cref="ExpressionItemCategory"/>.
@@ -200,7 +200,7 @@ namespace C1.Win.ExpressionEditor.Model
     internal ExpressionItemCategory(string text, CategoryType type)
     {
       Text = text;
-      Type = this.type = type;
+      Type = defaultType = type;
       SubCategories = new ExpressionItemCategoriesCollection();
       SubCategories.ListChanged += SubCategories_ListChanged;
     }
@@ -228,11 +228,11 @@ namespace C1.Win.ExpressionEditor.Model
     {
       get
       {
-        return isCustom;
+        return marked;
       }
       set
       {
-        isCustom = value;
+        marked = value;
       }
     }
 
@@ -252,7 +252,7 @@ namespace C1.Win.ExpressionEditor.Model
     {
       get
       {
-        return Type == type;
+        return Type == defaultType;
       }
     }
 
@@ -270,7 +270,7 @@ namespace C1.Win.ExpressionEditor.Model
     /// </summary>
     protected void ResetType()
     {
-      Type = type;
+      Type = defaultType;
     }
 
     /// <summary>
