@@ -52,7 +52,7 @@ namespace C1.Win.ExpressionEditor.Design
     internal bool HasChangeService()
     {
       // True only when the control is sited and the site supplies IComponentChangeService.
-      if (_editor != null && _editor.Site != null && (IComponentChangeService)_editor.Site.GetService(typeof(IComponentChangeService)) != null)
+      if (_editor != null && _editor.Site != null && _editor.Site.GetService(typeof(IComponentChangeService)) != null)
       {
         return true;
       }
@@ -97,11 +97,11 @@ namespace C1.Win.ExpressionEditor.Design
           {
             // Setting the value through TypeDescriptor applies designer-shadowed properties. An
             // unknown name sets nothing, and exceptions from the setter are ignored.
-            PropertyDescriptor control_Descriptor = TypeDescriptor.GetProperties(_editor)[memberName];
-            if (control_Descriptor != null)
+            PropertyDescriptor descriptor = TypeDescriptor.GetProperties(_editor)[memberName];
+            if (descriptor != null)
             {
               if (_editor != null)
-                control_Descriptor.SetValue(_editor, value);
+                descriptor.SetValue(_editor, value);
               NotifyComponentChanged();
             }
           }

@@ -52,7 +52,7 @@ namespace C1.Win.ExpressionEditor.Design
     internal bool HasChangeService()
     {
       // True only when the panel is sited and its site supplies IComponentChangeService.
-      if (_panel != null && _panel.Site != null && (IComponentChangeService)_panel.Site.GetService(typeof(IComponentChangeService)) != null)
+      if (_panel != null && _panel.Site != null && _panel.Site.GetService(typeof(IComponentChangeService)) != null)
       {
         return true;
       }
@@ -94,11 +94,11 @@ namespace C1.Win.ExpressionEditor.Design
           try
           {
             // Unknown property names set nothing, and exceptions from the setter are ignored.
-            PropertyDescriptor control_Descriptor = TypeDescriptor.GetProperties(_panel)[memberName];
-            if (control_Descriptor != null)
+            PropertyDescriptor descriptor = TypeDescriptor.GetProperties(_panel)[memberName];
+            if (descriptor != null)
             {
               if (_panel != null)
-                control_Descriptor.SetValue(_panel, value);
+                descriptor.SetValue(_panel, value);
               NotifyComponentChanged();
             }
           }

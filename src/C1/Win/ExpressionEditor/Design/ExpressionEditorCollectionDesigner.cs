@@ -43,7 +43,7 @@ namespace C1.Win.ExpressionEditor.Design
     internal bool HasChangeService()
     {
       // True only when the component is sited and its site supplies IComponentChangeService.
-      if (_collection != null && _collection.Site != null && (IComponentChangeService)_collection.Site.GetService(typeof(IComponentChangeService)) != null)
+      if (_collection != null && _collection.Site != null && _collection.Site.GetService(typeof(IComponentChangeService)) != null)
       {
         return true;
       }
@@ -84,11 +84,11 @@ namespace C1.Win.ExpressionEditor.Design
           try
           {
             // Unknown names set nothing, and exceptions from the setter are ignored.
-            PropertyDescriptor control_Descriptor = TypeDescriptor.GetProperties(_collection)[memberName];
-            if (control_Descriptor != null)
+            PropertyDescriptor descriptor = TypeDescriptor.GetProperties(_collection)[memberName];
+            if (descriptor != null)
             {
               if (_collection != null)
-                control_Descriptor.SetValue(_collection, value);
+                descriptor.SetValue(_collection, value);
               NotifyComponentChanged();
             }
           }
