@@ -236,8 +236,7 @@ class ExpressionEditorPopup : Form
 			_view.DismissTooltip();
 		else
 		{
-			int nCharIndex = 0;
-			nCharIndex = ExpressionTextParser.GetCursorPosIndex(_host.Text, _host.ExpressionText);
+			int nCharIndex = ExpressionTextParser.GetCursorPosIndex(_host.Text, _host.ExpressionText);
 			// Determine location
 			Point loc = _host.GetPosition(nCharIndex);
 			loc.Offset(_host.EditorLocation.X, _host.EditorLocation.Y);
@@ -432,9 +431,9 @@ class ExpressionEditorPopup : Form
 
 		void OnToolTipTick(object sender, EventArgs e)
 		{
-			_dropDown.MoveSelectionDown(); Rectangle r;
+			_dropDown.MoveSelectionDown();
 			CompletionItem item = _panel.SelectedItem;
-			r = GetBounds(item);
+			Rectangle r = GetBounds(item);
 
 			// The tooltip goes to the right of the view at the item's row, clamped so it stays
 			// within the view's vertical span.

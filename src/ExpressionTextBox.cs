@@ -157,7 +157,7 @@ internal class ExpressionTextBox : RichTextBox, EditorHost
 			g.ReleaseHdc(fr.hdc);
 			// FORMATRANGE returns the height in twips (1440 per inch). For ret = 2880 at 96 dpi
 			// and zoom 1: 192 px * 0.85 = 163.2, then +0.5 -1 gives 162.
-			return (int)((((float)ret * (float)g.DpiY / 1440.0f) * ZoomFactor) * 0.85f + 0.5f - 1);
+			return (int)(((ret * g.DpiY / 1440.0f) * ZoomFactor) * 0.85f + 0.5f - 1);
 		}
 	}
 
@@ -749,7 +749,7 @@ class AutoCompleteController : ToggleableBase
 
 
 		// Backspace: the word left before the caret is kept only while the popup is already open.
-		if(args.KeyChar == 8)
+		if(args.KeyChar == (char)Keys.Back)
 		{
 			var subtext = text.Substring(0, Math.Max(curIdx - 1, 0));
 			_what = ExpressionTextParser.GetWordToIdx(subtext, curIdx);

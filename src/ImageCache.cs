@@ -51,16 +51,15 @@ internal class ImageCache : IDisposable
 	public Image LoadCachedImage(string fileName)
 	{
 		Image ret;
-		string key = fileName;
-		if (_cached.ContainsKey(key) == true)
+		if (_cached.ContainsKey(fileName) == true)
 		{
-			return _cached[key];
+			return _cached[fileName];
 		}
 		else
 		{
 			// Decoded only on a miss.
 			ret = LoadResourceImage(fileName);
-			_cached.Add(key, ret);
+			_cached.Add(fileName, ret);
 		}
 		return ret;
 	}
